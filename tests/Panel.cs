@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 /// <summary>
@@ -23,7 +24,7 @@ public class PanelTests
         {
             process.StandardInput.Write(string.Concat(lines.Select(line => line + "\n")));
             process.StandardInput.Close();
-            var errors = process.StandardError.ReadToEndAsync();
+            Task<string> errors = process.StandardError.ReadToEndAsync();
             string output = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
             m_errors = errors.Result;
