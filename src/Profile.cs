@@ -77,11 +77,12 @@ public class Profile
     /// </summary>
     public static Profile Load(string udid, bool decrypt)
     {
-        if (!File.Exists(PathOf(udid)))
+        string path = PathOf(udid);
+        if (!File.Exists(path))
         {
             return null;
         }
-        using (FileStream stream = File.OpenRead(PathOf(udid)))
+        using (FileStream stream = File.OpenRead(path))
         {
             return ReadFromStream(stream, decrypt);
         }
