@@ -182,23 +182,25 @@ public class DebugMenu_Gift : DebugMenu
         GUILayout.BeginHorizontal(new GUILayoutOption[0]);
         GUILayout.Label("Coins", new GUILayoutOption[0]);
         m_coins = GUILayout.TextField(m_coins, new GUILayoutOption[]{ GUILayout.Width(100f) });
+        // The coin buttons add to the current text. TryParse gives 0 for a field that is empty or
+        // not a valid int.
+        int coins;
+        int.TryParse(m_coins, out coins);
         if (GUILayout.Button("Bonus", new GUILayoutOption[]{ GUILayout.Width(80f) }))
         {
-            // The coin buttons add to the current text. int.Parse throws if the field holds text
-            // that is not a valid int.
-            m_coins = (int.Parse(m_coins) + 5000).ToString();
+            m_coins = (coins + 5000).ToString();
         }
         if (GUILayout.Button("Small", new GUILayoutOption[]{ GUILayout.Width(80f) }))
         {
-            m_coins = (int.Parse(m_coins) + 10000).ToString();
+            m_coins = (coins + 10000).ToString();
         }
         if (GUILayout.Button("Large", new GUILayoutOption[]{ GUILayout.Width(80f) }))
         {
-            m_coins = (int.Parse(m_coins) + 25000).ToString();
+            m_coins = (coins + 25000).ToString();
         }
         if (GUILayout.Button("Mega", new GUILayoutOption[]{ GUILayout.Width(80f) }))
         {
-            m_coins = (int.Parse(m_coins) + 75000).ToString();
+            m_coins = (coins + 75000).ToString();
         }
         if (GUILayout.Button("X", new GUILayoutOption[]{ GUILayout.Width(20f) }))
         {
@@ -530,6 +532,10 @@ public class DebugMenu_Gift : DebugMenu
     /// </summary>
     private void SaveToProfile(Profile profile)
     {
+        // int.Parse throws on a coin or rank field that is empty or not numeric. Both are parsed
+        // before anything is reset, so nothing is wiped or replaced if one does.
+        int coins = int.Parse(m_coins);
+        int num2 = int.Parse(m_rank);
         GameState.DeleteAll();
         PlayerPrefs.DeleteAll();
         ItemManager.Instance.DebugReset();
@@ -540,14 +546,11 @@ public class DebugMenu_Gift : DebugMenu
         // (completions, unlocks, high scores, commands) goes through the game systems onto this
         // profile.
         GameState.PersistentProfile = profile;
-        // int.Parse throws on a coin field that is empty or not numeric, and nothing below runs if
-        // it does.
-        profile.Coins = int.Parse(m_coins);
+        profile.Coins = coins;
         // num counts how many achievements must end up done to reach the chosen rank. It starts as
         // the sum of pointsToComplete over the first rank-1 level descriptors. For example, rank 4
         // with descriptor points 3, 4 and 5 gives num = 12. A rank of 0 or 1 leaves it at 0.
         int num = 0;
-        int num2 = int.Parse(m_rank);
         if (num2 > 1)
         {
             int num3 = 1;
@@ -589,14 +592,18 @@ public class DebugMenu_Gift : DebugMenu
                 }
             }
         }
-        // The remaining count is filled from the start of the global achievements array, whether
-        // or not those were already selected. With a target of 12 and 5 selected,
-        // achievements[0..6] are also completed. The length check caps this when the target
-        // exceeds the array. A negative num completes nothing.
-        for (int k = 0; k < num && k < AchievementManager.Instance.achievements.Length; k++)
+        // The remaining count is filled from the start of the global achievements array, skipping
+        // those already done. With a target of 12 and 5 selected, the first 7 not yet done are
+        // also completed. The length check caps this when the target exceeds the array. A
+        // negative num completes nothing.
+        for (int k = 0; num > 0 && k < AchievementManager.Instance.achievements.Length; k++)
         {
-            AchievementManager.Instance.achievements[k].IsDone = true;
-            AchievementManager.Instance.achievements[k].Complete();
+            if (!AchievementManager.Instance.achievements[k].IsDone)
+            {
+                AchievementManager.Instance.achievements[k].IsDone = true;
+                AchievementManager.Instance.achievements[k].Complete();
+                num--;
+            }
         }
         foreach (ItemSet itemSet2 in ItemManager.Instance.itemSets)
         {
@@ -680,11 +687,16 @@ public class DebugMenu_Gift : DebugMenu
 
     /// <summary>
     /// Loads the profile saved under the source id, sets its UDID to the target text and saves it
-    /// again.
+    /// again. "No profile found" is logged when there is none.
     /// </summary>
     private void RemapProfile()
     {
         Profile profile = Profile.Load(m_remapSourceUUID, true);
+        if (profile == null)
+        {
+            Debug.LogError("No profile found");
+            return;
+        }
         profile.UDID = m_remapTargetUUID;
         profile.Save();
     }

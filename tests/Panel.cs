@@ -86,8 +86,8 @@ public class PanelTests
     {
         string[] frames = Run(new[] { "U", "R" }, "4", "5", "6", "7", "3 abc", "4", "8");
         Assert.Contains("[3] \"115000\"", frames[4]);
-        Assert.Contains("[3] \"abc\"", frames[6]);
-        Assert.Contains("not in a correct format", m_errors);
+        Assert.Contains("[3] \"5000\"", frames[6]);
+        Assert.Empty(m_errors);
         Assert.Contains("[3] \"0\"", frames[7]);
     }
 
@@ -165,10 +165,10 @@ public class PanelTests
     [Fact]
     public void RankAutoCompletesChallengesFromTheStartOfTheGlobalList()
     {
-        // Rank 4 needs 1 + 2 + 3 challenges: the one chosen and the first five.
+        // Rank 4 needs 1 + 2 + 3 challenges: the one chosen (third) and the first five others.
         Run(new[] { "U1", "R1" }, "15 " + m_dir, "9", "20", "15 4", "32");
         Profile gift = Read(Path.Combine(m_dir, "R1"));
-        Assert.Equal(new[] { "Backflip_Three_Times", "Collect_500_Coins", "Jump_Ten_Times", "Ride_A_Snowmobile", "Travel_1000m" },
+        Assert.Equal(new[] { "Backflip_Three_Times", "Collect_500_Coins", "Escape_The_Avalanche", "Jump_Ten_Times", "Ride_A_Snowmobile", "Travel_1000m" },
             gift.ints.Where(pair => pair.Value == 1).Select(pair => pair.Key.Substring("achievement_".Length)).Order());
     }
 
