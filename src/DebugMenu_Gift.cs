@@ -5,10 +5,6 @@ using UnityEngine;
 
 public class DebugMenu_Gift : DebugMenu
 {
-    public DebugMenu_Gift()
-    {
-    }
-
     private class LeaderboardEntry
     {
         public int rank;
@@ -36,7 +32,7 @@ public class DebugMenu_Gift : DebugMenu
     /// </summary>
     public override bool IsAvailable()
     {
-        return ((UnityEngine.Object)SkiGameManager.Instance == (UnityEngine.Object)null || SkiGameManager.Instance.TitleScreenActive) && ((UnityEngine.Object)GUITutorials.Instance == (UnityEngine.Object)null || !GUITutorials.Instance.AutoShow);
+        return (SkiGameManager.Instance == null || SkiGameManager.Instance.TitleScreenActive) && (GUITutorials.Instance == null || !GUITutorials.Instance.AutoShow);
     }
 
     /// <summary>
