@@ -254,11 +254,11 @@ public class DebugMenu_Gift : DebugMenu
             {
                 // Each toggle writes straight into the selection list, so the "selected" count
                 // shown in the header updates on the next frame.
-                bool flag = m_completedAchievements.Contains(achievement.name);
-                bool flag2 = GUILayout.Toggle(flag, achievement.name, new GUILayoutOption[]{ GUILayout.Width(200f) });
-                if (flag2 != flag)
+                bool wasSelected = m_completedAchievements.Contains(achievement.name);
+                bool isSelected = GUILayout.Toggle(wasSelected, achievement.name, new GUILayoutOption[]{ GUILayout.Width(200f) });
+                if (isSelected != wasSelected)
                 {
-                    if (flag2)
+                    if (isSelected)
                     {
                         m_completedAchievements.Add(achievement.name);
                     }
@@ -277,11 +277,11 @@ public class DebugMenu_Gift : DebugMenu
                         GUILayout.Space(10f);
                         foreach (Achievement achievement2 in item.achievements)
                         {
-                            bool flag3 = m_completedAchievements.Contains(achievement2.name);
-                            bool flag4 = GUILayout.Toggle(flag3, achievement2.name, new GUILayoutOption[]{ GUILayout.Width(200f) });
-                            if (flag4 != flag3)
+                            bool wasSelected = m_completedAchievements.Contains(achievement2.name);
+                            bool isSelected = GUILayout.Toggle(wasSelected, achievement2.name, new GUILayoutOption[]{ GUILayout.Width(200f) });
+                            if (isSelected != wasSelected)
                             {
-                                if (flag4)
+                                if (isSelected)
                                 {
                                     m_completedAchievements.Add(achievement2.name);
                                 }
@@ -335,11 +335,11 @@ public class DebugMenu_Gift : DebugMenu
             {
                 foreach (Item item2 in itemSet2.items)
                 {
-                    bool flag5 = m_unlockedItems.Contains(item2.name);
-                    bool flag6 = GUILayout.Toggle(flag5, item2.name, new GUILayoutOption[]{ GUILayout.Width(200f) });
-                    if (flag6 != flag5)
+                    bool wasSelected = m_unlockedItems.Contains(item2.name);
+                    bool isSelected = GUILayout.Toggle(wasSelected, item2.name, new GUILayoutOption[]{ GUILayout.Width(200f) });
+                    if (isSelected != wasSelected)
                     {
-                        if (flag6)
+                        if (isSelected)
                         {
                             m_unlockedItems.Add(item2.name);
                         }
@@ -404,21 +404,21 @@ public class DebugMenu_Gift : DebugMenu
                     GUILayout.BeginHorizontal(new GUILayoutOption[0]);
                     // TryParse sets the value to 0 when the text fails to parse, so clearing a
                     // rank or score field stores 0.
-                    string s = GUILayout.TextField(leaderboardEntry.rank.ToString(), new GUILayoutOption[]{ GUILayout.Width(20f) });
-                    int.TryParse(s, out leaderboardEntry.rank);
+                    string rankText = GUILayout.TextField(leaderboardEntry.rank.ToString(), new GUILayoutOption[]{ GUILayout.Width(20f) });
+                    int.TryParse(rankText, out leaderboardEntry.rank);
                     // A blank entry shows the current player name. Text equal to the player name
                     // is stored as null, so the entry keeps following later changes to the name.
-                    string text = GUILayout.TextField(string.IsNullOrEmpty(leaderboardEntry.name) ? m_playerName : leaderboardEntry.name, new GUILayoutOption[0]);
-                    if (text != m_playerName)
+                    string nameText = GUILayout.TextField(string.IsNullOrEmpty(leaderboardEntry.name) ? m_playerName : leaderboardEntry.name, new GUILayoutOption[0]);
+                    if (nameText != m_playerName)
                     {
-                        leaderboardEntry.name = text;
+                        leaderboardEntry.name = nameText;
                     }
                     else
                     {
                         leaderboardEntry.name = null;
                     }
-                    string s2 = GUILayout.TextField(leaderboardEntry.score.ToString(), new GUILayoutOption[]{ GUILayout.Width(100f) });
-                    int.TryParse(s2, out leaderboardEntry.score);
+                    string scoreText = GUILayout.TextField(leaderboardEntry.score.ToString(), new GUILayoutOption[]{ GUILayout.Width(100f) });
+                    int.TryParse(scoreText, out leaderboardEntry.score);
                     GUILayout.EndHorizontal();
                 }
             }
@@ -531,7 +531,7 @@ public class DebugMenu_Gift : DebugMenu
         // int.Parse throws on a coin or rank field that is empty or not numeric. Both are parsed
         // before anything is reset, so nothing is wiped or replaced if one does.
         int coins = int.Parse(m_coins);
-        int num2 = int.Parse(m_rank);
+        int rank = int.Parse(m_rank);
         GameState.DeleteAll();
         PlayerPrefs.DeleteAll();
         ItemManager.Instance.DebugReset();
@@ -543,20 +543,20 @@ public class DebugMenu_Gift : DebugMenu
         // profile.
         GameState.PersistentProfile = profile;
         profile.Coins = coins;
-        // num counts how many achievements must end up done to reach the chosen rank. It starts as
+        // achievementsToComplete is how many achievements must end up done to reach the chosen rank:
         // the sum of pointsToComplete over the first rank-1 level descriptors. For example, rank 4
-        // with descriptor points 3, 4 and 5 gives num = 12. A rank of 0 or 1 leaves it at 0.
-        int num = 0;
-        if (num2 > 1)
+        // with descriptor points 3, 4 and 5 gives 12. A rank of 0 or 1 leaves it at 0.
+        int achievementsToComplete = 0;
+        if (rank > 1)
         {
-            int num3 = 1;
+            int rankReached = 1;
             foreach (LevelManager.LevelDescriptor levelDescriptor in LevelManager.Instance.levelDescriptors)
             {
-                num += levelDescriptor.pointsToComplete;
-                num3++;
-                // num3 starts at 1, so the loop stops after rank-1 descriptors. If the descriptor
-                // list is shorter, all of them are summed.
-                if (num3 >= num2)
+                achievementsToComplete += levelDescriptor.pointsToComplete;
+                rankReached++;
+                // rankReached starts at 1, so the loop stops after rank-1 descriptors. If the
+                // descriptor list is shorter, all of them are summed.
+                if (rankReached >= rank)
                 {
                     break;
                 }
@@ -570,7 +570,7 @@ public class DebugMenu_Gift : DebugMenu
                 achievement.Complete();
                 // Each explicitly selected challenge counts toward the rank target, so it lowers
                 // the number still to be auto-completed.
-                num--;
+                achievementsToComplete--;
             }
         }
         foreach (ItemSet itemSet in ItemManager.Instance.itemSets)
@@ -583,7 +583,7 @@ public class DebugMenu_Gift : DebugMenu
                     {
                         achievement2.IsDone = true;
                         achievement2.Complete();
-                        num--;
+                        achievementsToComplete--;
                     }
                 }
             }
@@ -591,14 +591,14 @@ public class DebugMenu_Gift : DebugMenu
         // The remaining count is filled from the start of the global achievements array, skipping
         // those already done. With a target of 12 and 5 selected, the first 7 not yet done are
         // also completed. The length check caps this when the target exceeds the array. A
-        // negative num completes nothing.
-        for (int k = 0; num > 0 && k < AchievementManager.Instance.achievements.Length; k++)
+        // negative count completes nothing.
+        for (int k = 0; achievementsToComplete > 0 && k < AchievementManager.Instance.achievements.Length; k++)
         {
             if (!AchievementManager.Instance.achievements[k].IsDone)
             {
                 AchievementManager.Instance.achievements[k].IsDone = true;
                 AchievementManager.Instance.achievements[k].Complete();
-                num--;
+                achievementsToComplete--;
             }
         }
         foreach (ItemSet itemSet2 in ItemManager.Instance.itemSets)
